@@ -20,18 +20,18 @@ public static class MenuScene
 
     public static void Build()
     {
-        global::Build.Object("Main Camera").AddComponent<Camera>();
-        global::Build.Object("EventSystem").AddComponent<EventSystem>();
-        var canvas = global::Build.Canvas("Canvas").transform;
+        Make.Object("Main Camera").AddComponent<Camera>();
+        Make.Object("EventSystem").AddComponent<EventSystem>();
+        var canvas = Make.Canvas("Canvas").transform;
 
-        var screen = global::Build.UI<RawImage>("VideoEkrani", canvas, Vector2.zero, new Vector2(1920, 1080));
-        var buttons = global::Build.Rect("MenuButonlari", canvas, Vector2.zero, new Vector2(1920, 1080)).gameObject;
-        var settingsPanel = global::Build.Rect("AyarlarPaneli", canvas, Vector2.zero, new Vector2(1920, 1080)).gameObject;
-        var cutscenePanel = global::Build.UI<RawImage>("CutscenePaneli", canvas, Vector2.zero, new Vector2(1920, 1080)).gameObject;
-        brightnessOverlay = global::Build.FullScreen("ParlaklikPerdesi", canvas, new Color(0, 0, 0, 0), false);
-        var curtain = global::Build.FullScreen("SiyahPerde", canvas, Color.black, true).gameObject.AddComponent<CanvasGroup>();
+        var screen = Make.UI<RawImage>("VideoEkrani", canvas, Vector2.zero, new Vector2(1920, 1080));
+        var buttons = Make.Rect("MenuButonlari", canvas, Vector2.zero, new Vector2(1920, 1080)).gameObject;
+        var settingsPanel = Make.Rect("AyarlarPaneli", canvas, Vector2.zero, new Vector2(1920, 1080)).gameObject;
+        var cutscenePanel = Make.UI<RawImage>("CutscenePaneli", canvas, Vector2.zero, new Vector2(1920, 1080)).gameObject;
+        brightnessOverlay = Make.FullScreen("ParlaklikPerdesi", canvas, new Color(0, 0, 0, 0), false);
+        var curtain = Make.FullScreen("SiyahPerde", canvas, Color.black, true).gameObject.AddComponent<CanvasGroup>();
 
-        var introObject = global::Build.Object("IntroVeMenu");
+        var introObject = Make.Object("IntroVeMenu");
         menu = introObject.AddComponent<IntroVeMenu>();
         menu.videoOynatici = introObject.AddComponent<VideoPlayer>();
         menu.introVideosu = new VideoClip("intro", 3);
@@ -42,17 +42,17 @@ public static class MenuScene
         menu.settingsPanel = settingsPanel;
         menu.oyunSahnesiAdi = GameScene.Name;
 
-        var cutsceneObject = global::Build.Object("Cutscene");
+        var cutsceneObject = Make.Object("Cutscene");
         cutscene = cutsceneObject.AddComponent<CutsceneManager>();
         cutscene.videoPlayer = cutsceneObject.AddComponent<VideoPlayer>();
         cutscene.videoPlayer.clip = new VideoClip("cutscene", 5);
         cutscene.cutscenePaneli = cutscenePanel;
         cutscene.oyunSahneIsmi = GameScene.Name;
 
-        AudioClip hover = global::Build.Clip("hover"), click = global::Build.Clip("click");
+        AudioClip hover = Make.Clip("hover"), click = Make.Clip("click");
         Button SoundButton(string name, Transform parent, Vector2 position, UnityEngine.Events.UnityAction onClick)
         {
-            var button = global::Build.Button(name, parent, position, onClick);
+            var button = Make.Button(name, parent, position, onClick);
             var sounds = button.gameObject.AddComponent<ButonSesleri>();
             sounds.uzerineGelmeSesi = hover;
             sounds.tiklamaSesi = click;
@@ -64,9 +64,9 @@ public static class MenuScene
         quitButton = SoundButton("Cikis", buttons.transform, new Vector2(0, -150), menu.Cikis);
         backButton = SoundButton("Geri", settingsPanel.transform, new Vector2(0, -200), menu.AyarlariKapat);
 
-        settings = global::Build.Object("SettingsManager").AddComponent<SettingsManager>();
-        settings.sesSlider = volumeSlider = global::Build.UI<Slider>("SesSlider", settingsPanel.transform, new Vector2(0, 100), new Vector2(400, 40));
-        settings.parlaklikSlider = brightnessSlider = global::Build.UI<Slider>("ParlaklikSlider", settingsPanel.transform, new Vector2(0, 0), new Vector2(400, 40));
+        settings = Make.Object("SettingsManager").AddComponent<SettingsManager>();
+        settings.sesSlider = volumeSlider = Make.UI<Slider>("SesSlider", settingsPanel.transform, new Vector2(0, 100), new Vector2(400, 40));
+        settings.parlaklikSlider = brightnessSlider = Make.UI<Slider>("ParlaklikSlider", settingsPanel.transform, new Vector2(0, 0), new Vector2(400, 40));
         settings.parlaklikPerdesi = brightnessOverlay;
         settings.settingsPanel = settingsPanel;
     }

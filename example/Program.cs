@@ -20,12 +20,14 @@ public static class Program
     {
         RegisterScenes();
         PlayMenu();
+        PlayGame();
     }
 
     static void PlayMenu()
     {
         Player("starts the game");
         Host.LoadScene(MenuScene.Name);
+        Host.Step();
         Show($"curtain alpha {MenuScene.menu.siyahPerdeGrubu.alpha}, menu buttons shown: {MenuScene.menu.menuButonlariPanel.activeSelf}");
         Host.RunUntil(() => MenuScene.menu.videoOynatici.isPlaying);
         Show($"video '{MenuScene.menu.videoOynatici.clip.name}' playing on the screen: {MenuScene.menu.perdeResmi.texture != null}");
@@ -35,18 +37,18 @@ public static class Program
         Show($"video '{MenuScene.menu.videoOynatici.clip.name}' looping: {MenuScene.menu.videoOynatici.isLooping}, menu buttons shown, curtain alpha 0");
 
         Player("hovers over Settings and clicks it");
-        Host.Click(Build.ScreenPoint(MenuScene.settingsButton));
+        Host.Click(Make.ScreenPoint(MenuScene.settingsButton));
         Show($"settings panel open: {MenuScene.settings.settingsPanel.activeSelf}, menu buttons shown: {MenuScene.menu.menuButonlariPanel.activeSelf}");
         Player("moves the volume slider to 0.4 and the brightness slider to 0.75");
         MenuScene.volumeSlider.value = 0.4f;
         MenuScene.brightnessSlider.value = 0.75f;
         Show($"volume {AudioListener.volume}, dark overlay alpha {MenuScene.brightnessOverlay.color.a}");
         Player("clicks Back");
-        Host.Click(Build.ScreenPoint(MenuScene.backButton));
+        Host.Click(Make.ScreenPoint(MenuScene.backButton));
         Show($"settings panel open: {MenuScene.settings.settingsPanel.activeSelf}, menu buttons shown: {MenuScene.menu.menuButonlariPanel.activeSelf}");
 
         Player("clicks the story button");
-        Host.Click(Build.ScreenPoint(MenuScene.cutsceneButton));
+        Host.Click(Make.ScreenPoint(MenuScene.cutsceneButton));
         Host.Run(1f);
         Show($"cutscene panel shown: {MenuScene.cutscene.cutscenePaneli.activeSelf}, video playing: {MenuScene.cutscene.videoPlayer.isPlaying}, time {MenuScene.cutscene.videoPlayer.time:F1} s");
         Player("presses Space to skip it");
@@ -56,11 +58,71 @@ public static class Program
         Player("goes back to the menu, waits for the buttons and clicks Start twice");
         Host.LoadScene(MenuScene.Name);
         Host.RunUntil(() => MenuScene.menu.menuButonlariPanel.activeSelf && MenuScene.menu.siyahPerdeGrubu.alpha == 0f);
-        Host.Click(Build.ScreenPoint(MenuScene.startButton));
+        Host.Click(Make.ScreenPoint(MenuScene.startButton));
         MenuScene.menu.OyunaBasla();
         Host.Run(0.5f);
         Show($"curtain alpha {MenuScene.menu.siyahPerdeGrubu.alpha:F2}");
         Host.RunUntil(() => Host.sceneName == GameScene.Name);
         Show($"scene now: {Host.sceneName}");
+    }
+
+    static void Order()
+    {
+        GameScene.WaitForOrder();
+        var c = GameScene.Customer;
+        Show($"{c.name} at the counter says: \"{c.diyalogText.text}\"; the make-mask button shows");
+        Player("clicks the make-mask button");
+        GameScene.OpenTable();
+        Show($"table open: {GameScene.manager.masaCanvasObjesi.activeSelf}, table camera priority {GameScene.manager.masaKamerasi.Priority}, customer silent: {!c.diyalogCanvas.activeSelf}");
+    }
+
+    static void Deliver()
+    {
+        var s = GameScene.station;
+        Show($"mask: eyes [{string.Join(", ", s.ustBolge.takiliParcalar)}], nose [{string.Join(", ", s.ortaBolge.takiliParcalar)}], mouth [{string.Join(", ", s.altBolge.takiliParcalar)}]");
+        Player("rings the bell");
+        GameScene.RingBell();
+        var c = GameScene.Customer;
+        Host.Run(1.9f);
+        Show($"{c.name} wears the mask copy ({c.maskeCanvasKoku.GetChild(0).childCount} parts on it) and says: \"{c.diyalogText.text}\"");
+        Host.RunUntil(() => c == null);
+        Show($"{c.name} walked back and is gone; stats: {GameScene.manager.istatistikText.text}");
+    }
+
+    static void Balance()
+    {
+        Host.RunUntil(() => GameScene.manager.bilançoPaneli.activeSelf);
+        Show("balance panel: " + GameScene.manager.bilançoOzetText.text.Replace("\n", " / "));
+        Show($"New Day button shown: {GameScene.newDayButton.gameObject.activeSelf}");
+        Player("clicks New Day");
+        Host.Click(Make.ScreenPoint(GameScene.newDayButton));
+    }
+
+    static void PlayGame()
+    {
+        Host.Step();
+        Show($"stats: {GameScene.manager.istatistikText.text}; the first customer walks in");
+        Order();
+        Player("drags a mouth from its dispenser onto the mouth zone");
+        GameScene.DragToZone(GameScene.mouthDispenser, GameScene.station.altBolge);
+        Player("takes a green eye from the parts box and releases it over the eye zone");
+        GameScene.TakeFromBox(Make.ScreenPoint(GameScene.station.ustBolge));
+        Deliver();
+
+        Order();
+        Player("tries the locked gold eye, then drags a blue eye and a nose onto the mask");
+        GameScene.DragToZone(GameScene.lockedDispenser, GameScene.station.ustBolge);
+        GameScene.DragToZone(GameScene.eyeDispenser, GameScene.station.ustBolge, new Vector2(-60, 0));
+        GameScene.DragToZone(GameScene.noseDispenser, GameScene.station.ortaBolge);
+        Deliver();
+        Balance();
+
+        Show($"main music volume {GameScene.manager.anaMuzikKaynagi.volume:F2}, boss music playing: {GameScene.manager.bossMuzikKaynagi.isPlaying}");
+        Order();
+        Player("takes the green eye from the box but releases it on nothing, then drags only a mouth onto the mask");
+        GameScene.TakeFromBox(new Vector2(1700, 900));
+        GameScene.DragToZone(GameScene.mouthDispenser, GameScene.station.altBolge);
+        Deliver();
+        Balance();
     }
 }

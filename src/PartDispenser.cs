@@ -59,6 +59,8 @@ public class PartDispenser : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        // Unity ends a drag that OnBeginDrag declined too, so a locked part is refused here as well.
+        if (!partToDispense.isUnlocked) return;
         if (draggingIcon != null) Destroy(draggingIcon);
 
         if (eventData.pointerEnter != null)

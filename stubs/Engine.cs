@@ -38,6 +38,7 @@ namespace UnityEngine
             Host.loading = true;
             GameObject copy = Host.Clone(original, null, map);
             Host.loading = wasLoading;
+            copy.name = original.name + "(Clone)";
             copy.transform.localPosition = position;
             copy.transform.localRotation = rotation;
             if (!Host.loading) Host.WakeAll(copy);

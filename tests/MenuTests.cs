@@ -30,8 +30,8 @@ public class MenuTests
     public void Start_clicked_twice_fades_to_black_stops_the_video_and_loads_the_game_scene_once()
     {
         WaitForMenu();
-        Host.Click(Build.ScreenPoint(M.startButton));
-        Host.Click(Build.ScreenPoint(M.startButton));
+        Host.Click(Make.ScreenPoint(M.startButton));
+        Host.Click(Make.ScreenPoint(M.startButton));
         Assert.Equal(0, Play.Count($"[Scene] {GameScene.Name} loaded"));
         var player = M.menu.videoOynatici;
         var curtain = M.menu.siyahPerdeGrubu;
@@ -46,13 +46,13 @@ public class MenuTests
     public void Settings_and_back_swap_the_panel_with_the_buttons_and_quit_quits()
     {
         WaitForMenu();
-        Host.Click(Build.ScreenPoint(M.settingsButton));
+        Host.Click(Make.ScreenPoint(M.settingsButton));
         Assert.True(M.settings.settingsPanel.activeSelf);
         Assert.False(M.menu.menuButonlariPanel.activeSelf);
-        Host.Click(Build.ScreenPoint(M.backButton));
+        Host.Click(Make.ScreenPoint(M.backButton));
         Assert.False(M.settings.settingsPanel.activeSelf);
         Assert.True(M.menu.menuButonlariPanel.activeSelf);
-        Host.Click(Build.ScreenPoint(M.quitButton));
+        Host.Click(Make.ScreenPoint(M.quitButton));
         Assert.Equal(1, Play.Count("[Application] Quit"));
     }
 
@@ -72,14 +72,14 @@ public class MenuTests
         WaitForMenu();
         Host.MoveMouse(Vector2.zero);
         Host.Log.Clear();
-        Host.MoveMouse(Build.ScreenPoint(M.quitButton));
+        Host.MoveMouse(Make.ScreenPoint(M.quitButton));
         Assert.Equal(new[] { "[Sound] Cikis: hover" }, Host.Log);
         Host.MouseDown();
         Assert.Equal("[Sound] Cikis: click", Host.Log[^1]);
         Host.MouseUp();
         M.settingsButton.GetComponent<ButonSesleri>().uzerineGelmeSesi = null;
         Host.Log.Clear();
-        Host.MoveMouse(Build.ScreenPoint(M.settingsButton));
+        Host.MoveMouse(Make.ScreenPoint(M.settingsButton));
         Assert.Empty(Host.Log);
     }
 

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// same: a full-screen canvas has its centre at (960, 540) and is 1920x1080. Art, sound and video are
 /// blank placeholders of a set size or length.
 /// </summary>
-public static class Build
+public static class Make
 {
     public static GameObject Object(string name, Transform parent = null, Vector3 position = default)
     {
