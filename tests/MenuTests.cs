@@ -4,7 +4,11 @@ using M = MenuScene;
 
 public class MenuTests
 {
-    public MenuTests() => Play.Load(M.Name);
+    public MenuTests()
+    {
+        Play.Load(M.Name);
+        Host.Step();
+    }
 
     static void WaitForMenu() => Assert.True(Host.RunUntil(() => M.menu.menuButonlariPanel.activeSelf && M.menu.siyahPerdeGrubu.alpha == 0f));
 

@@ -12,7 +12,6 @@ static class Play
         Program.RegisterScenes();
         Host.LoadScene(scene);
         Host.Log.Clear();
-        Host.Step();
     }
 
     public static int Count(string line) => Host.Log.Count(l => l == line);
