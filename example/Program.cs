@@ -11,6 +11,7 @@ public static class Program
     {
         Host.RegisterScene(MenuScene.Name, MenuScene.Build);
         Host.RegisterScene(GameScene.Name, GameScene.Build);
+        Host.RegisterScene(ExtrasScene.Name, ExtrasScene.Build);
     }
 
     static void Player(string line) => Console.WriteLine("* " + line);
@@ -21,6 +22,7 @@ public static class Program
         RegisterScenes();
         PlayMenu();
         PlayGame();
+        PlayExtras();
     }
 
     static void PlayMenu()
@@ -124,5 +126,43 @@ public static class Program
         GameScene.DragToZone(GameScene.mouthDispenser, GameScene.station.altBolge);
         Deliver();
         Balance();
+    }
+
+    static void PlayExtras()
+    {
+        Player("opens the scene of the smaller scripts");
+        Host.LoadScene(ExtrasScene.Name);
+        Host.Step();
+        Vector2 Where(Component c) => Make.ScreenPoint(c);
+        string Parent(MaskPart p) => p.transform.parent.name;
+        Player("drags the eye part close to the eye socket");
+        Host.Drag(Where(ExtrasScene.eyePart), Where(ExtrasScene.eyeSocket) + new Vector2(20, -10));
+        Show($"eye part on {Parent(ExtrasScene.eyePart)} at {ExtrasScene.eyePart.transform.position}, socket occupied: {ExtrasScene.eyeSocket.isOccupied}");
+        Player("drags the mouth part onto the eye socket, then far from any socket");
+        Host.Drag(Where(ExtrasScene.mouthPart), Where(ExtrasScene.eyeSocket));
+        Host.Drag(Where(ExtrasScene.mouthPart), new Vector2(1100, 1000));
+        Show($"mouth part back at {ExtrasScene.mouthPart.transform.position}, on {Parent(ExtrasScene.mouthPart)}");
+        Player("picks the snapped eye part up again and drops it far away");
+        Host.Drag(Where(ExtrasScene.eyePart), new Vector2(1100, 1000));
+        Show($"eye socket occupied: {ExtrasScene.eyeSocket.isOccupied}, eye part back at {ExtrasScene.eyePart.transform.position}");
+
+        Player("gives the character a cat mask, then a wolf mask");
+        Host.Click(Where(ExtrasScene.catMaskButton));
+        Show(ExtrasScene.score.scoreText.text);
+        Host.Click(Where(ExtrasScene.wolfMaskButton));
+        Show(ExtrasScene.score.scoreText.text);
+
+        Player("brings the customer in");
+        Host.Click(Where(ExtrasScene.arrivalButton));
+        var image = ExtrasScene.arrival.customerImage;
+        Show($"customer image scale {image.rectTransform.localScale}, colour {image.color}");
+
+        Player("clicks the dropdown button before choosing, then picks 2 and 1 and clicks again");
+        Host.Click(Where(ExtrasScene.dropdownButton));
+        Show(ExtrasScene.dropdownText.text);
+        ExtrasScene.plainDropdown.value = 2;
+        ExtrasScene.placeholderDropdown.value = 1;
+        Host.Click(Where(ExtrasScene.dropdownButton));
+        Show(ExtrasScene.dropdownText.text.Replace("\n", " "));
     }
 }
