@@ -1,6 +1,5 @@
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -23,8 +22,7 @@ public static class ExtrasScene
 
     public static void Build()
     {
-        Make.Object("Main Camera").AddComponent<Camera>();
-        Make.Object("EventSystem").AddComponent<EventSystem>();
+        Make.CameraAndEventSystem();
         var canvas = Make.Canvas("Canvas").transform;
 
         maskManager = Make.Object("MaskManager").AddComponent<MaskManager>();

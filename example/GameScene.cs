@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using TMPro;
 using Unity.Cinemachine;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Order = OrderData.GunlukSiparis;
 
@@ -30,8 +29,7 @@ public static class GameScene
 
     public static void Build()
     {
-        Make.Object("Main Camera").AddComponent<Camera>();
-        Make.Object("EventSystem").AddComponent<EventSystem>();
+        Make.CameraAndEventSystem();
         var gm = Make.Object("GameManager");
         manager = gm.AddComponent<GameManager>();
         manager.anaMuzikKaynagi = Music("AnaMuzik", gm.transform, Make.Clip("ana_muzik", 60), 0.8f);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -15,6 +16,13 @@ public static class Make
         go.transform.SetParent(parent, false);
         go.transform.localPosition = position;
         return go;
+    }
+
+    /// <summary>What every scene holds: a camera and an EventSystem.</summary>
+    public static void CameraAndEventSystem()
+    {
+        Object("Main Camera").AddComponent<Camera>();
+        Object("EventSystem").AddComponent<EventSystem>();
     }
 
     public static RectTransform Rect(string name, Transform parent, Vector2 position, Vector2 size)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Video;
 
@@ -20,8 +19,7 @@ public static class MenuScene
 
     public static void Build()
     {
-        Make.Object("Main Camera").AddComponent<Camera>();
-        Make.Object("EventSystem").AddComponent<EventSystem>();
+        Make.CameraAndEventSystem();
         var canvas = Make.Canvas("Canvas").transform;
 
         var screen = Make.UI<RawImage>("VideoEkrani", canvas, Vector2.zero, new Vector2(1920, 1080));

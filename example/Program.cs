@@ -23,6 +23,10 @@ public static class Program
         PlayMenu();
         PlayGame();
         PlayExtras();
+        Player("goes back to the menu and clicks Quit");
+        Host.LoadScene(MenuScene.Name);
+        Host.RunUntil(() => MenuScene.menu.menuButonlariPanel.activeSelf && MenuScene.menu.siyahPerdeGrubu.alpha == 0f);
+        Host.Click(Make.ScreenPoint(MenuScene.quitButton));
     }
 
     static void PlayMenu()
@@ -30,7 +34,7 @@ public static class Program
         Player("starts the game");
         Host.LoadScene(MenuScene.Name);
         Host.Step();
-        Show($"curtain alpha {MenuScene.menu.siyahPerdeGrubu.alpha}, menu buttons shown: {MenuScene.menu.menuButonlariPanel.activeSelf}");
+        Show($"curtain alpha {MenuScene.menu.siyahPerdeGrubu.alpha:F2}, menu buttons shown: {MenuScene.menu.menuButonlariPanel.activeSelf}");
         Host.RunUntil(() => MenuScene.menu.videoOynatici.isPlaying);
         Show($"video '{MenuScene.menu.videoOynatici.clip.name}' playing on the screen: {MenuScene.menu.perdeResmi.texture != null}");
         Host.Run(1.5f);
@@ -61,7 +65,7 @@ public static class Program
         Host.LoadScene(MenuScene.Name);
         Host.RunUntil(() => MenuScene.menu.menuButonlariPanel.activeSelf && MenuScene.menu.siyahPerdeGrubu.alpha == 0f);
         Host.Click(Make.ScreenPoint(MenuScene.startButton));
-        MenuScene.menu.OyunaBasla();
+        Host.Click(Make.ScreenPoint(MenuScene.startButton));
         Host.Run(0.5f);
         Show($"curtain alpha {MenuScene.menu.siyahPerdeGrubu.alpha:F2}");
         Host.RunUntil(() => Host.sceneName == GameScene.Name);

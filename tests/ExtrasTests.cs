@@ -4,11 +4,7 @@ using X = ExtrasScene;
 
 public class ExtrasTests
 {
-    public ExtrasTests()
-    {
-        Play.Load(X.Name);
-        Host.Step();
-    }
+    public ExtrasTests() => Play.Load(X.Name);
 
     static Vector2 At(Component c) => Make.ScreenPoint(c);
 

@@ -6,7 +6,7 @@ using G = GameScene;
 
 public class GameTests
 {
-    public GameTests() => Play.Load(G.Name);
+    public GameTests() => Play.Load(G.Name, runFirstFrame: false);
 
     static void AtTable()
     {

@@ -4,11 +4,7 @@ using M = MenuScene;
 
 public class MenuTests
 {
-    public MenuTests()
-    {
-        Play.Load(M.Name);
-        Host.Step();
-    }
+    public MenuTests() => Play.Load(M.Name);
 
     static void WaitForMenu() => Assert.True(Host.RunUntil(() => M.menu.menuButonlariPanel.activeSelf && M.menu.siyahPerdeGrubu.alpha == 0f));
 
