@@ -25,25 +25,9 @@ namespace UnityEngine
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
         /// <summary>Takes effect at the end of the frame.</summary>
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject go) Host.destroyQueue.Add(go);
-            else if (obj is Component c) { c.gameObject.components.Remove(c); c.destroyed = true; }
-        }
+        public static void Destroy(Object obj) => Host.destroyQueue.Add((GameObject)obj);
 
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
-        {
-            var map = new Dictionary<Object, Object>();
-            bool wasLoading = Host.loading;
-            Host.loading = true;
-            GameObject copy = Host.Clone(original, null, map);
-            Host.loading = wasLoading;
-            copy.name = original.name + "(Clone)";
-            copy.transform.localPosition = position;
-            copy.transform.localRotation = rotation;
-            if (!Host.loading) Host.WakeAll(copy);
-            return copy;
-        }
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Host.Clone(original, position, rotation);
 
         public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object =>
             Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
@@ -286,7 +270,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
     }
 
-    public enum KeyCode { None, Space, Escape, Return }
+    public enum KeyCode { None, Space }
 
     /// <summary>Set by the host for one frame.</summary>
     public static class Input

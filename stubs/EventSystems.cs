@@ -43,7 +43,7 @@ namespace UnityEngine.EventSystems
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            foreach (var root in Host.objects.Where(o => o.transform.parent == null).ToArray())
+            foreach (var root in Host.Roots())
                 Collect(root.transform, eventData.position, raycastResults);
         }
 
