@@ -17,6 +17,9 @@ public static class MenuScene
     public static Slider volumeSlider, brightnessSlider;
     public static Image brightnessOverlay;
 
+    /// <summary>Runs until the menu buttons show and the curtain is open.</summary>
+    public static bool WaitForMenu() => Host.RunUntil(() => menu.menuButonlariPanel.activeSelf && menu.siyahPerdeGrubu.alpha == 0f);
+
     public static void Build()
     {
         Make.CameraAndEventSystem();

@@ -25,7 +25,7 @@ public static class Program
         PlayExtras();
         Player("goes back to the menu and clicks Quit");
         Host.LoadScene(MenuScene.Name);
-        Host.RunUntil(() => MenuScene.menu.menuButonlariPanel.activeSelf && MenuScene.menu.siyahPerdeGrubu.alpha == 0f);
+        MenuScene.WaitForMenu();
         Host.Click(Make.ScreenPoint(MenuScene.quitButton));
     }
 
@@ -39,7 +39,7 @@ public static class Program
         Show($"video '{MenuScene.menu.videoOynatici.clip.name}' playing on the screen: {MenuScene.menu.perdeResmi.texture != null}");
         Host.Run(1.5f);
         Show($"curtain alpha {MenuScene.menu.siyahPerdeGrubu.alpha:F2}");
-        Host.RunUntil(() => MenuScene.menu.menuButonlariPanel.activeSelf && MenuScene.menu.siyahPerdeGrubu.alpha == 0f);
+        MenuScene.WaitForMenu();
         Show($"video '{MenuScene.menu.videoOynatici.clip.name}' looping: {MenuScene.menu.videoOynatici.isLooping}, menu buttons shown, curtain alpha 0");
 
         Player("hovers over Settings and clicks it");
@@ -63,7 +63,7 @@ public static class Program
 
         Player("goes back to the menu, waits for the buttons and clicks Start twice");
         Host.LoadScene(MenuScene.Name);
-        Host.RunUntil(() => MenuScene.menu.menuButonlariPanel.activeSelf && MenuScene.menu.siyahPerdeGrubu.alpha == 0f);
+        MenuScene.WaitForMenu();
         Host.Click(Make.ScreenPoint(MenuScene.startButton));
         Host.Click(Make.ScreenPoint(MenuScene.startButton));
         Host.Run(0.5f);

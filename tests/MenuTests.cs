@@ -6,8 +6,6 @@ public class MenuTests
 {
     public MenuTests() => Play.Load(M.Name);
 
-    static void WaitForMenu() => Assert.True(Host.RunUntil(() => M.menu.menuButonlariPanel.activeSelf && M.menu.siyahPerdeGrubu.alpha == 0f));
-
     [Fact]
     public void Intro_plays_behind_the_fading_curtain_then_the_menu_loop_shows_the_buttons()
     {
@@ -19,7 +17,7 @@ public class MenuTests
         Assert.Same(player.texture, M.menu.perdeResmi.texture);
         Host.Run(1.1f);
         Assert.Equal(0f, M.menu.siyahPerdeGrubu.alpha);
-        WaitForMenu();
+        Assert.True(M.WaitForMenu());
         Assert.Equal("menu_loop", player.clip.name);
         Assert.True(player.isLooping && player.isPlaying && player.frame >= 1);
         Host.Step();
@@ -29,7 +27,7 @@ public class MenuTests
     [Fact]
     public void Start_clicked_twice_fades_to_black_stops_the_video_and_loads_the_game_scene_once()
     {
-        WaitForMenu();
+        Assert.True(M.WaitForMenu());
         Host.Click(Make.ScreenPoint(M.startButton));
         Host.Click(Make.ScreenPoint(M.startButton));
         Assert.Equal(0, Play.Count($"[Scene] {GameScene.Name} loaded"));
@@ -45,7 +43,7 @@ public class MenuTests
     [Fact]
     public void Settings_and_back_swap_the_panel_with_the_buttons_and_quit_quits()
     {
-        WaitForMenu();
+        Assert.True(M.WaitForMenu());
         Host.Click(Make.ScreenPoint(M.settingsButton));
         Assert.True(M.settings.settingsPanel.activeSelf);
         Assert.False(M.menu.menuButonlariPanel.activeSelf);
@@ -69,7 +67,7 @@ public class MenuTests
     [Fact]
     public void Hover_and_press_play_their_clips_on_the_element_and_an_empty_clip_plays_nothing()
     {
-        WaitForMenu();
+        Assert.True(M.WaitForMenu());
         Host.MoveMouse(Vector2.zero);
         Host.Log.Clear();
         Host.MoveMouse(Make.ScreenPoint(M.quitButton));
