@@ -27,9 +27,7 @@ public static class Make
 
     public static RectTransform Rect(string name, Transform parent, Vector2 position, Vector2 size)
     {
-        var rt = new GameObject(name).AddComponent<RectTransform>();
-        rt.SetParent(parent, false);
-        rt.anchoredPosition = position;
+        var rt = Object(name, parent, position).AddComponent<RectTransform>();
         rt.sizeDelta = size;
         return rt;
     }
