@@ -66,10 +66,10 @@ public class CutsceneManager : MonoBehaviour
 
         // Video render texture oluştur
 
-        videoPlayer.targetTexture = new RenderTexture(1920, 1080, 16); 
+        if (videoPlayer.targetTexture == null) videoPlayer.targetTexture = new RenderTexture(1920, 1080, 16); 
 
-        // A new 1920x1080 render texture with a 16-bit depth buffer is made on each call; the
-        // RawImage shows it.
+        // Unless the player already has one, a 1920x1080 render texture with a 16-bit depth buffer
+        // is made on the first call and kept for later ones; the RawImage shows it.
         imgRef.texture = videoPlayer.targetTexture;
 
         

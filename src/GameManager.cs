@@ -258,7 +258,8 @@ public class GameManager : MonoBehaviour
 
 
 
-            if (aktifSiparisDetayi == null) return;
+            // A profile with no order is passed over, so the next customer or the day end still comes.
+            if (aktifSiparisDetayi == null) { suAnkiMusteriIndex++; MusteriGetir(); return; }
 
 
 

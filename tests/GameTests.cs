@@ -200,9 +200,10 @@ public class GameTests
     }
 
     [Fact]
-    public void Rent_that_cannot_be_paid_shows_BANKRUPT_with_no_New_Day_button()
+    public void A_customer_with_no_order_is_passed_over_and_rent_that_cannot_be_paid_shows_BANKRUPT_with_no_New_Day_button()
     {
-        Plan(0);
+        G.ayse.siparisVaryasyonlari.Clear();
+        Plan(0, G.ayse);
         Host.Step();
         Assert.EndsWith("<color=red>BANKRUPT!</color>", G.manager.bilançoOzetText.text);
         Assert.False(G.newDayButton.gameObject.activeSelf);
