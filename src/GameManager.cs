@@ -361,9 +361,9 @@ public class GameManager : MonoBehaviour
 
 
 
-        MaskAssemblyStation tgStation = FindFirstObjectByType<MaskAssemblyStation>();
+        MaskAssemblyStation station = FindFirstObjectByType<MaskAssemblyStation>();
 
-        if (tgStation == null) return;
+        if (station == null) return;
 
 
 
@@ -378,7 +378,7 @@ public class GameManager : MonoBehaviour
 
             foreach (MaskPartData gData in aktifSiparisDetayi.istenenGozler)
             {
-                if (tgStation.ustBolge.ParcaMevcutMu(gData))
+                if (station.ustBolge.ParcaMevcutMu(gData))
                 {
                     bulunanGoz++;
                 }
@@ -398,15 +398,15 @@ public class GameManager : MonoBehaviour
 
         // A part the order does not ask for always counts as a full point, so the highest score is
         // 3.
-        if (aktifSiparisDetayi.istenenBurun == null || tgStation.ortaBolge.ParcaMevcutMu(aktifSiparisDetayi.istenenBurun)) toplamPuan += 1f;
-        if (aktifSiparisDetayi.istenenAgiz == null || tgStation.altBolge.ParcaMevcutMu(aktifSiparisDetayi.istenenAgiz)) toplamPuan += 1f;
+        if (aktifSiparisDetayi.istenenBurun == null || station.ortaBolge.ParcaMevcutMu(aktifSiparisDetayi.istenenBurun)) toplamPuan += 1f;
+        if (aktifSiparisDetayi.istenenAgiz == null || station.altBolge.ParcaMevcutMu(aktifSiparisDetayi.istenenAgiz)) toplamPuan += 1f;
 
 
 
         if (aktifMusteriGorunum != null)
         {
             // The mask is copied to the customer before the table is cleared.
-            aktifMusteriGorunum.MaskeyiKopyala(tgStation);
+            aktifMusteriGorunum.MaskeyiKopyala(station);
         }
 
 
@@ -475,9 +475,9 @@ public class GameManager : MonoBehaviour
 
     void MasaTemizle()
     {
-        MaskAssemblyStation tg = FindFirstObjectByType<MaskAssemblyStation>();
+        MaskAssemblyStation station = FindFirstObjectByType<MaskAssemblyStation>();
 
-        if (tg != null) tg.TumMaskeyiTemizle();
+        if (station != null) station.TumMaskeyiTemizle();
     }
 
 

@@ -26,13 +26,13 @@ public class MaskAssemblyStation : MonoBehaviour
         if (newData == null || hitObject == null) return false;
 
         // Vurduğumuz obje bir MaskZone mu?
-        MaskZone tekrarZonesi = hitObject.GetComponent<MaskZone>();
+        MaskZone hitZone = hitObject.GetComponent<MaskZone>();
         
         // Only the exact hit object is checked, so a drop on a zone's child image is rejected.
-        if (tekrarZonesi != null)
+        if (hitZone != null)
         {
             // Bölgenin bu parçayı takmasını iste, o da kendi içinde sığar mı bakar
-            RectTransform rt = tekrarZonesi.GetComponent<RectTransform>();
+            RectTransform rt = hitZone.GetComponent<RectTransform>();
 
             // Camera.main must match the canvas camera for the local point to be right; an overlay
             // canvas would need null instead.
@@ -41,7 +41,7 @@ public class MaskAssemblyStation : MonoBehaviour
             Vector2 mousePos;
             if (RectTransformUtility.ScreenPointToLocalPointInRectangle(rt, Input.mousePosition, cam, out mousePos))
             {
-                return tekrarZonesi.TryPlacePart(newData, mousePos);
+                return hitZone.TryPlacePart(newData, mousePos);
             }
         }
         

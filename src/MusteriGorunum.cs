@@ -295,27 +295,27 @@ public class MusteriGorunum : MonoBehaviour
     private void KopyalaUI(MaskZone kaynakZone, Transform hedefParent)
     {
         Transform kaynakRoot = kaynakZone.transform;
-        Vector2 kaynakEklentiPozisyonu = kaynakZone.GetComponent<RectTransform>().anchoredPosition;
+        Vector2 kaynakZonePozisyonu = kaynakZone.GetComponent<RectTransform>().anchoredPosition;
 
         // Only the zone's direct children are copied.
-        foreach (Transform kaynakYuvaTransform in kaynakRoot)
+        foreach (Transform kaynakParcaTransform in kaynakRoot)
         {
-            Image kaynakImg = kaynakYuvaTransform.GetComponent<Image>();
+            Image kaynakImg = kaynakParcaTransform.GetComponent<Image>();
             // Children with no sprite or with zero alpha are skipped.
             if (kaynakImg == null || kaynakImg.sprite == null || kaynakImg.color.a == 0) continue; 
 
-            GameObject kopyaParca = new GameObject(kaynakYuvaTransform.name + "_FaceCopy");
+            GameObject kopyaParca = new GameObject(kaynakParcaTransform.name + "_FaceCopy");
             kopyaParca.transform.SetParent(hedefParent);
             Image kopyaImg = kopyaParca.AddComponent<Image>();
             kopyaImg.sprite = kaynakImg.sprite;
             kopyaImg.color = kaynakImg.color;
             
-            RectTransform kaynakRect = kaynakYuvaTransform.GetComponent<RectTransform>();
+            RectTransform kaynakRect = kaynakParcaTransform.GetComponent<RectTransform>();
             RectTransform kopyaRect = kopyaParca.GetComponent<RectTransform>();
             
             // The zone's offset is added to keep the part's place on the mask. A part at (10,-5)
             // in a zone at (0,40) lands at (10,35).
-            Vector2 hedefPozisyon = kaynakRect.anchoredPosition + kaynakEklentiPozisyonu;
+            Vector2 hedefPozisyon = kaynakRect.anchoredPosition + kaynakZonePozisyonu;
             // A z of -5 keeps the parts in front of the base mask copy.
             kopyaRect.anchoredPosition3D = new Vector3(hedefPozisyon.x, hedefPozisyon.y, -5f); 
             kopyaRect.sizeDelta = kaynakRect.sizeDelta;
