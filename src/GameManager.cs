@@ -282,7 +282,7 @@ public class GameManager : MonoBehaviour
                     // Varınca OnMusteriVardi fonksiyonunu tetikle
 
                     aktifMusteriGorunum.MasayaYuru(musteriDurmaNoktasi.position, 
-                                                   new UnityEngine.Events.UnityAction(OnMusteriVardi));
+                                                   OnMusteriVardi);
                 }
             }
         }
@@ -385,7 +385,7 @@ public class GameManager : MonoBehaviour
             }
             
             // Oranlama: 2 istenenden 1 doğruysa 0.5 Puan, 2 doğruysa 1 Puan alır.
-            float gozOrani = (float)bulunanGoz / (float)istenenSayisi;
+            float gozOrani = (float)bulunanGoz / istenenSayisi;
             // Example: two wanted eyes with one placed adds 0.5 instead of 1.
             toplamPuan += gozOrani;
         }
@@ -488,19 +488,15 @@ public class GameManager : MonoBehaviour
 
 
 
-        int kira = gunlukKira;
-
-
-
-        bilançoOzetText.text = $"Today's Total: {toplamPara} $\n" + $"Rent: -{kira} $\n" + $"-------------------\n";
+        bilançoOzetText.text = $"Today's Total: {toplamPara} $\n" + $"Rent: -{gunlukKira} $\n" + $"-------------------\n";
 
 
 
         // Rent is taken only if it can be paid in full; otherwise the day index stays and the
         // new-day button is hidden.
-        if (toplamPara >= kira)
+        if (toplamPara >= gunlukKira)
         {
-            toplamPara -= kira;
+            toplamPara -= gunlukKira;
 
             bilançoOzetText.text += $"Remaining: {toplamPara} $\n\n<color=green>Ready for tomorrow!</color>";
 

@@ -294,11 +294,10 @@ public class MusteriGorunum : MonoBehaviour
 
     private void KopyalaUI(MaskZone kaynakZone, Transform hedefParent)
     {
-        Transform kaynakRoot = kaynakZone.transform;
         Vector2 kaynakZonePozisyonu = kaynakZone.GetComponent<RectTransform>().anchoredPosition;
 
         // Only the zone's direct children are copied.
-        foreach (Transform kaynakParcaTransform in kaynakRoot)
+        foreach (Transform kaynakParcaTransform in kaynakZone.transform)
         {
             Image kaynakImg = kaynakParcaTransform.GetComponent<Image>();
             // Children with no sprite or with zero alpha are skipped.
