@@ -40,7 +40,7 @@ public class GameManager : MonoBehaviour
 
 
 
-    [Header("Müzik Sistemi (YENİLENMİŞ)")]
+    [Header("Müzik Sistemi")]
 
     public AudioSource anaMuzikKaynagi; // Ana müzik (Kısılacak)
 

@@ -54,7 +54,7 @@ public class MaskZone : MonoBehaviour
         rt.localScale = Vector3.one;
     }
 
-    // Yeni Masa Tasarımı için BolgeyiTemizle fonksiyonu
+    // Bölgeye takılı parçaları temizler
     public void BolgeyiTemizle()
     {
         // Alt objeleri temizle

@@ -15,7 +15,7 @@ public class MusteriGorunum : MonoBehaviour
     public TextMeshProUGUI diyalogText;
     public Button maskeYapButonu;
 
-    [Header("Konuşma Ayarları (YENİ)")]
+    [Header("Konuşma Ayarları")]
     public AudioClip konusmaSesi; // Konuşurken çalacak loop'lu ses
     /// <summary>
     /// This is the number of seconds per character. Forty characters at 0.05 take at least 2 s, and
