@@ -8,7 +8,7 @@ using UnityEngine;
 public class MaskPartData : ScriptableObject
 {
     public string partID;             // Örn: "Gozluk_01"
-    public ItemType partType;         // GÖZLÜK, AĞIZ, SAÇ
+    public ItemType partType;         // Goz, Burun veya Agiz
     public Sprite visualSprite;       // Maskeye çizilecek resim (Sadece kontur veya ana imaj)
     public Sprite iconSprite;         // Envanter/Sepet şeklindeki ikon
     /// <summary>
